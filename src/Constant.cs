@@ -95,3 +95,22 @@ public enum MegacoolCaptureMethod {
     SCREEN = 1,
     RENDER = 2,
 }
+
+public enum MouseMoveDirection {
+	MOUSEMOVEUP = 0,
+	MOUSEMOVEDOWN = 1,
+	MOUSEMOVELEFT = 2,
+	MOUSEMOVERIGHT = 3
+}
+
+/// <summary>
+/// One target block of a stage: its board column and row and its BlockColor value.
+/// </summary>
+public class SaveBlock {
+	public int column;
+	public int row;
+	public int color;
+}
+
+public class ShuffleMoveData {
+}

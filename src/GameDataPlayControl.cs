@@ -856,7 +856,7 @@ public class GameDataPlayControl : Singleton<GameDataPlayControl> {
 		// The list must exist before FromJsonOverwrite or Add runs. Otherwise a missing
 		// BUYITEMLIST key would leave BuyList unset.
 		vItemList = new BuyItemList ();
-		vItemList.BuyList = new List<ShopItemData> ();
+		vItemList.BuyList = new List<ShopBlockItem> ();
 
 		// Seeds every stored default once. ISPLAYING is written first and is only ever checked
 		// with HasKey.
@@ -958,9 +958,9 @@ public class GameDataPlayControl : Singleton<GameDataPlayControl> {
         Debug.Log("SaveBuyItem (BUYITEMLIST)= " + PlayerPrefs.GetString("BUYITEMLIST"));
     }
 
-    public ShopItemData CreateItemObject(string name,bool isOwn)
+    public ShopBlockItem CreateItemObject(string name,bool isOwn)
     {
-        return new ShopItemData { name = name, isOwn = isOwn };
+        return new ShopBlockItem { name = name, IsOwn = isOwn };
     }
     
     /// <summary>
@@ -968,7 +968,7 @@ public class GameDataPlayControl : Singleton<GameDataPlayControl> {
     /// </summary>
     public bool CheckBuyItem(string name)
     {
-        foreach (ShopItemData item in vItemList.BuyList)
+        foreach (ShopBlockItem item in vItemList.BuyList)
         {
             if (item.name == name)
             {
@@ -985,7 +985,7 @@ public class GameDataPlayControl : Singleton<GameDataPlayControl> {
         // saved.
         JsonUtility.FromJsonOverwrite(PlayerPrefs.GetString("BUYITEMLIST"), vItemList);
 
-        foreach (ShopItemData item in vItemList.BuyList)
+        foreach (ShopBlockItem item in vItemList.BuyList)
         {
             Debug.Log(item.name);
         }

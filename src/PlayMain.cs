@@ -1539,7 +1539,7 @@ public class PlayMain : MonoBehaviour
         {
             SoundManager.Instance.Play_BlockSlide_Effect_Sound();
 
-            // Input stays locked until Update sees every block back in IDLE. Without this lock,
+            // Input stays locked until Update sees every block back in STOP. Without this lock,
             // one long drag would fire a slide on every frame.
             this.InputOk = false;
             
@@ -2223,7 +2223,7 @@ public class PlayMain : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns true only when every existing block is IDLE. Null cells are skipped, so a partly
+    /// Returns true only when every existing block is STOP. Null cells are skipped, so a partly
     /// built board does not block input.
     /// </summary>
     private bool CheckMoveBlocksStatus()
@@ -2232,7 +2232,7 @@ public class PlayMain : MonoBehaviour
         {
             for (int j = 0; j < CurrentColumnRow.y; j++)
             {
-                if ( GameBoard[i, j] != null && GameBoard[i, j].GetComponent<Block>().CurrentStatus != BlockStatus.IDLE)
+                if ( GameBoard[i, j] != null && GameBoard[i, j].GetComponent<Block>().CurrentStatus != BlockStatus.STOP)
                 {
                     return false;
                 }

@@ -1,0 +1,49 @@
+// Stand-in for the Megacool GIF-sharing SDK: records and prints recording and share requests; no capture,
+// no share sheet, and no share-opened events arrive unless a test raises them.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MegacoolEvent
+{
+    public bool FirstSession { get; }
+    public MegacoolEvent(bool firstSession) { FirstSession = firstSession; }
+}
+
+public class MegacoolShareConfig
+{
+    public string FallbackImage { get; set; }
+}
+
+public class Megacool
+{
+    public static Megacool Instance { get; } = new Megacool();
+    public static event Action<MegacoolEvent> OnReceivedShareOpened;
+    public static event Action<MegacoolEvent> OnSentShareOpened;
+
+    // What the game asked for, in order ("start", "start recording", "share <text>"...).
+    public static readonly List<string> Log = new List<string>();
+    public string SharingText { get; set; }
+    public bool IsRecording { get; private set; }
+
+    static void Record(string what) { Log.Add(what); Console.WriteLine("Megacool: " + what); }
+
+    public void Start() => Record("start");
+    public void StartRecording() { IsRecording = true; Record("start recording"); }
+    public void StopRecording() { IsRecording = false; Record("stop recording"); }
+    public void Share(MegacoolShareConfig config) => Record("share " + SharingText + (config?.FallbackImage != null ? " [fallback " + config.FallbackImage + "]" : ""));
+
+    public static int ReceivedShareOpenedHandlerCount => OnReceivedShareOpened?.GetInvocationList().Length ?? 0;
+    public static int SentShareOpenedHandlerCount => OnSentShareOpened?.GetInvocationList().Length ?? 0;
+
+    // Test hooks: deliver a share-opened event to the handlers the game attached.
+    public static void RaiseReceivedShareOpened(bool firstSession) => OnReceivedShareOpened?.Invoke(new MegacoolEvent(firstSession));
+    public static void RaiseSentShareOpened(bool firstSession) => OnSentShareOpened?.Invoke(new MegacoolEvent(firstSession));
+}
+
+public class MegacoolGifPreview : MonoBehaviour
+{
+    public bool IsPreviewing { get; private set; }
+    public void StartPreview() { IsPreviewing = true; Console.WriteLine("Megacool: preview start"); }
+    public void StopPreview() { IsPreviewing = false; Console.WriteLine("Megacool: preview stop"); }
+}
