@@ -40,8 +40,14 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && pressed;
         public static float GetAxis(string axisName) =>
             axisName == "Mouse X" ? delta.x : axisName == "Mouse Y" ? delta.y : 0f;
-        public static int touchCount => 0;
-        public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
+        // One finger follows the host's pointer, as on a touch screen.
+        public static int touchCount => pressed || up ? 1 : 0;
+        public static Touch GetTouch(int index)
+        {
+            if (index >= touchCount) throw new ArgumentException("Index out of bounds.");
+            var phase = down ? TouchPhase.Began : up ? TouchPhase.Ended : delta != Vector3.zero ? TouchPhase.Moved : TouchPhase.Stationary;
+            return new Touch { position = hostPos, phase = phase };
+        }
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
         public static bool GetKeyUp(KeyCode key) => keys.Contains(key);
     }
