@@ -44,7 +44,7 @@ public sealed class Play : IDisposable
         Kochava.Tracker.SentEvents.Clear();
         Firebase.Analytics.FirebaseAnalytics.LoggedEvents.Clear();
         AdLog.Shown.Clear();
-        Megacool.Log.Clear();
+        Megacool.Reset();
         SceneBuilder.Register();
         EngineHost.LoadScene(0);
         EngineHost.Run(0.2f);

@@ -40,7 +40,7 @@ namespace Kochava
             if (ratingValue != 0) Add("ratingValue", ratingValue);
             if (maxRatingValue != 0) Add("maxRatingValue", maxRatingValue);
             if (completed) Add("completed", true);
-            if (ReceiptData != null) Add("receipt", ReceiptData);
+            if (ReceiptData != null) Add("receipt", ReceiptData.Length + " chars");
             return sb.Append('}').ToString();
         }
     }

@@ -36,6 +36,9 @@ public class Megacool
     public static int ReceivedShareOpenedHandlerCount => OnReceivedShareOpened?.GetInvocationList().Length ?? 0;
     public static int SentShareOpenedHandlerCount => OnSentShareOpened?.GetInvocationList().Length ?? 0;
 
+    // Test hook: a fresh process (no handlers, empty log, not recording).
+    public static void Reset() { OnReceivedShareOpened = null; OnSentShareOpened = null; Log.Clear(); Instance.SharingText = null; Instance.IsRecording = false; }
+
     // Test hooks: deliver a share-opened event to the handlers the game attached.
     public static void RaiseReceivedShareOpened(bool firstSession) => OnReceivedShareOpened?.Invoke(new MegacoolEvent(firstSession));
     public static void RaiseSentShareOpened(bool firstSession) => OnSentShareOpened?.Invoke(new MegacoolEvent(firstSession));

@@ -17,7 +17,8 @@ namespace UnityEngine.Purchasing
             catch (JsonException) { return null; }
         }
 
-        public static string JsonEncode(object value) => JsonSerializer.Serialize(value);
+        static readonly JsonSerializerOptions EncodeOptions = new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+        public static string JsonEncode(object value) => JsonSerializer.Serialize(value, EncodeOptions);
 
         static object Convert(JsonElement e)
         {
