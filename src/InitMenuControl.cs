@@ -104,7 +104,7 @@ public class InitMenuControl :MonoBehaviour
                 string subscriptionExpired = Singleton<MultiLang>.Instance.GetText(69);
 
                 sSubscriptionInfoPopUp.GetComponent<SubscriptionInfoScript>().SetStringInfoText(subscriptionExpired);
-                sSubscriptionPopUp.SetActive(true);
+                sSubscriptionInfoPopUp.SetActive(true);
             } else {
                 gameObject.GetComponent<SubscriptionManagement>().GiveSubscriptionRewardItem();
             }

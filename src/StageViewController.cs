@@ -168,7 +168,7 @@ public class StageViewController : MonoBehaviour {
 	/// </summary>
 	private void StageViewContentInit(){
 
-		StageCell[] stageCell = sStageViewContent.GetComponentsInChildren<StageCell>();
+		StageCell[] stageCell = sStageViewContent.GetComponentsInChildren<StageCell>(true);
 		foreach(StageCell cell in stageCell)
 		{
 			Destroy(cell.gameObject);
