@@ -39,7 +39,6 @@ public class InitialView : MonoBehaviour {
 			Debug.Log ("SubscriptionItemOk");
 			enabled = false;
 		}
-	enabled = false;
 	}
 	void Start () {
 	}
