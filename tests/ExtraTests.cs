@@ -41,8 +41,7 @@ public class PlayExtrasTests
         Assert.Equal(0L, Fb("level_end")["level"]);
         Assert.Equal("0Level", Ko("LevelComplete").level);
 
-        var product = UnityPurchasing.Controller.products.WithID(Purchaser.productId1);
-        play.Get<Purchaser>("InitMain").ProcessPurchase(new PurchaseEventArgs(product));
+        play.Paid(Purchaser.productId1);
         var bought = Ko("Purchase");
         Assert.Equal((Purchaser.productId1, 0.99, "USD"), (bought.name, bought.price, bought.currency));
         Assert.Equal(0.99, (double)Fb("PurchasedMoveItem250")["price"]);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using CompleteProject;
@@ -217,10 +218,15 @@ public class OptionAndPauseTests
     {
         using var play = new Play();
         play.ToTitle();
+        var effects = play.Get<SoundManager>("SoundManager").GetComponents<AudioSource>()[1].OneShots;
         play.Do("tap OptionButton");
+        Assert.Equal("ButtonClick", effects.Last());
         Assert.True(play.Marked("English"));
         play.Do("tap OptionSoundButton", "tap OptionMusicButton");
         Assert.Equal("sound_off", play.Get<Image>("OptionSoundButton").sprite.name);
+        int played = effects.Count;
+        play.Do("tap OptionButton");
+        Assert.Equal(played, effects.Count);
         Assert.StartsWith("music: (none)", play.Screen);
 
         play.Do("tap OptionPopUp/LanguageButtonObject/Korean");

@@ -1,5 +1,5 @@
 // Stand-in for the Megacool GIF-sharing SDK: records and prints recording and share requests; no capture,
-// no share sheet, and no share-opened events arrive unless a test raises them.
+// no share sheet, and no share-opened events arrive.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -33,15 +33,8 @@ public class Megacool
     public void StopRecording() { IsRecording = false; Record("stop recording"); }
     public void Share(MegacoolShareConfig config) => Record("share " + SharingText + (config?.FallbackImage != null ? " [fallback " + config.FallbackImage + "]" : ""));
 
-    public static int ReceivedShareOpenedHandlerCount => OnReceivedShareOpened?.GetInvocationList().Length ?? 0;
-    public static int SentShareOpenedHandlerCount => OnSentShareOpened?.GetInvocationList().Length ?? 0;
-
     // Test hook: a fresh process (no handlers, empty log, not recording).
     public static void Reset() { OnReceivedShareOpened = null; OnSentShareOpened = null; Log.Clear(); Instance.SharingText = null; Instance.IsRecording = false; }
-
-    // Test hooks: deliver a share-opened event to the handlers the game attached.
-    public static void RaiseReceivedShareOpened(bool firstSession) => OnReceivedShareOpened?.Invoke(new MegacoolEvent(firstSession));
-    public static void RaiseSentShareOpened(bool firstSession) => OnSentShareOpened?.Invoke(new MegacoolEvent(firstSession));
 }
 
 public class MegacoolGifPreview : MonoBehaviour

@@ -96,7 +96,6 @@ namespace UnityEngine.Purchasing
         public ProductCollection(IEnumerable<Product> items) { list = items.ToList(); }
         public Product[] all => list.ToArray();
         public Product WithID(string id) => list.FirstOrDefault(p => p.definition.id == id);
-        public Product WithStoreSpecificID(string id) => list.FirstOrDefault(p => p.definition.storeSpecificId == id);
     }
 
     public class PurchaseEventArgs
@@ -137,16 +136,13 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
-        // Test hook: receipts (product id -> receipt) the store will report as already owned at the next
-        // Initialize, e.g. a running subscription. Empty unless a test fills it.
-        public static readonly Dictionary<string, string> OwnedReceipts = new Dictionary<string, string>();
         // The controller handed to the last listener, so a test can reach controller.products.WithID(id).
         public static StandInStoreController Controller { get; private set; }
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             var products = builder.products.Select(d =>
-                new Product(d, Product.DefaultMetadata(d), true, OwnedReceipts.TryGetValue(d.id, out var r) ? r : null));
+                new Product(d, Product.DefaultMetadata(d)));
             Controller = new StandInStoreController(listener, new ProductCollection(products));
             Console.WriteLine("Store: initialized with " + Controller.products.all.Length + " products (unpaid stand-in)");
             listener.OnInitialized(Controller, Controller);
