@@ -110,14 +110,14 @@ public class InitMenuControl :MonoBehaviour
             }
         }
 
+        // 초기 화면 전면 광고
+        sInitialView.GetComponent<InitialView>().ShowInterstitialAD();
+
         // 최초 플레이때 인트로 보여지게 하기.
         if(Singleton<GameDataPlayControl>.Instance.OpenintroViewOk) {
             sIntroViewTextTyper.SetActive(true);
             Singleton<GameDataPlayControl>.Instance.OpenintroViewOk = false;
         }
-
-        // 초기 화면 전면 광고
-        sInitialView.GetComponent<InitialView>().ShowInterstitialAD();
     }
 
     private void OnEnable() {

@@ -149,7 +149,6 @@ public class LevelViewController : MonoBehaviour
         //처음 레벨 조작
         int level;
         level = Singleton<GameDataPlayControl>.Instance.GetCompleteStage(LevelCells[0].LevelNum);
-        LevelCells[0].SelectOnOff = true;
         if (level < LevelCells[0].TotalStage)
         {
             ++level;            //증가시킨다
@@ -162,6 +161,7 @@ public class LevelViewController : MonoBehaviour
             LevelCells[0].CompleteTextOnOff(true);
             LevelCells[0].ShowLevelClearMark();
         }
+        LevelCells[0].SelectOnOff = true;
 
 
         for ( int i=1; i < LevelCells.Count; ++i)

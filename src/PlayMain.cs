@@ -937,6 +937,7 @@ public class PlayMain : MonoBehaviour
 
         Vector3 setScale = Vector3.zero;
         UseSwapItemCount = 0;
+        IsStartTime = false;
         sSuccessPopUp.SetActive(false);
         FlagShowsSwapBlockItemInfoPopUp = true;
         if (CurrentLevel <= 0 && stageNum == 0)
@@ -1345,6 +1346,10 @@ public class PlayMain : MonoBehaviour
     public void ChangePlayBlockType(int blockType)
     {
         Debug.Log("ChangePlayBlockType");
+        if (GameBoard == null)
+        {
+            return;
+        }
 
         string tempString = string.Format("{0}{1}/block_", blockImagePath, blockType);
 
@@ -1625,16 +1630,14 @@ public class PlayMain : MonoBehaviour
                 // stored best.
                 int tempPlayedMoveCount = sInitMain.GetComponent<ClearMoveDataControl>().GetLevelStageMoveData(CurrentLevel, CurrentStage);
                 FirstPlayStage = false;
-                // A replay that ties or loses to the stored best skips recording, stars and
-                // analytics, but still opens the success popup below.
+                // The reward is zeroed first so a replay that ties or loses to the stored best
+                // (no recording, stars or analytics) never shows a stale count.
+                sSuccessPopUp.GetComponent<SuccessWindow>().RewardStarCount = 0;
                 if (tempPlayedMoveCount == 0)
                 {
                     FirstPlayStage = true;
                     sInitMain.GetComponent<ClearMoveDataControl>().SetLevelStageMoveData(CurrentLevel, CurrentStage, madeCount);
 
-                    // The reward is zeroed first so the popup never shows a stale count if
-                    // RewardStar fails.
-                    sSuccessPopUp.GetComponent<SuccessWindow>().RewardStarCount = 0;
                     int getStarCount = RewardStar(GetCurrentStageTargetMove(), madeCount, false, 0);
                     sSuccessPopUp.GetComponent<SuccessWindow>().RewardStarCount = getStarCount;
 
@@ -1649,7 +1652,6 @@ public class PlayMain : MonoBehaviour
                 {
                     sInitMain.GetComponent<ClearMoveDataControl>().SetLevelStageMoveData(CurrentLevel, CurrentStage, madeCount);
 
-                    sSuccessPopUp.GetComponent<SuccessWindow>().RewardStarCount = 0;
                     int getStarCount = RewardStar(GetCurrentStageTargetMove(), madeCount, true, tempPlayedMoveCount);
                     sSuccessPopUp.GetComponent<SuccessWindow>().RewardStarCount = getStarCount;
 
@@ -1668,7 +1670,7 @@ public class PlayMain : MonoBehaviour
                 //MoveMode에서 무브를 초과할 시 시간다됐을 때 처럼 종료.
                 if (GameMode == 2 && moveLimit <= 0)
                 {
-                    GameViewButtonOnOff(true);
+                    GameViewButtonOnOff(false);
                     Invoke("DisplayFailureWindow", 1f);
                 }
                 
@@ -1737,12 +1739,12 @@ public class PlayMain : MonoBehaviour
 
             int tempPlayedMoveCount = sInitMain.GetComponent<ClearMoveDataControl>().GetLevelStageMoveData(CurrentLevel, CurrentStage);
             FirstPlayStage = false;
+            sSuccessPopUp.GetComponent<SuccessWindow>().RewardStarCount = 0;
             if (tempPlayedMoveCount == 0)
             {
                 FirstPlayStage = true;
                 sInitMain.GetComponent<ClearMoveDataControl>().SetLevelStageMoveData(CurrentLevel, CurrentStage, madeCount);
 
-                sSuccessPopUp.GetComponent<SuccessWindow>().RewardStarCount = 0;
                 int getStarCount = RewardStar(GetCurrentStageTargetMove(), madeCount, false, 0);
                 sSuccessPopUp.GetComponent<SuccessWindow>().RewardStarCount = getStarCount;
 
@@ -1756,7 +1758,6 @@ public class PlayMain : MonoBehaviour
             {
                 sInitMain.GetComponent<ClearMoveDataControl>().SetLevelStageMoveData(CurrentLevel, CurrentStage, madeCount);
 
-                sSuccessPopUp.GetComponent<SuccessWindow>().RewardStarCount = 0;
                 int getStarCount = RewardStar(GetCurrentStageTargetMove(), madeCount, true, tempPlayedMoveCount);
                 sSuccessPopUp.GetComponent<SuccessWindow>().RewardStarCount = getStarCount;
 

@@ -105,8 +105,8 @@ public class RewardView : MonoBehaviour
     {
         Debug.Log("EndEffect");
         int num2 = 2;
+        gameObject.transform.Find("RewardStarEffect").gameObject.SetActive(false);
         int num = Singleton<GameDataPlayControl>.Instance.RewardCount;
-        // Unlike DailyReward1, this leaves RewardStarEffect switched on.
         sDailyCells[num].transform.Find("Clear").gameObject.SetActive(true);
         sDailyCells[num].transform.Find("Clear").GetComponent<Animator>().SetTrigger("Select");
 

@@ -243,6 +243,10 @@ public class SuccessWindow : MonoBehaviour
             sAdObject.GetComponent<admobScript>().ShowInterstitial();
         }       
 			
+        if (sLevelClearEffect.activeSelf)
+        {
+            sLevelClearEffect.SetActive(false);
+        }
         // The window goes back to the initial view only after the last stage of the next-to-last
         // level.
         if (sLevelView.TotalLevelCount - 1 == sPlayMain.CurrentLevel + 1 &&
@@ -251,10 +255,6 @@ public class SuccessWindow : MonoBehaviour
             gameObject.SetActive(false);
             sInitialView.SetActive(true);
             return;
-        }
-        if (sLevelClearEffect.activeSelf)
-        {
-            sLevelClearEffect.SetActive(false);
         }
         sPlayMain.enabled = true;
         BuildStage();
@@ -315,6 +315,8 @@ public class SuccessWindow : MonoBehaviour
     public void StageSelectMenuButtonOnClick()
     {
         SoundManager.Instance.Play_ButtonClick_Effect_Sound();
+        sMegaCoolMgr.MegaCoolStopRecording();
+        sMegaCoolMgr.MegaCoolPreviewStop();
         gameObject.SetActive(false);
         sPlayMain.initBoard();
         sPlayMain.GetComponent<GameMain>().ScrollViewOpen();

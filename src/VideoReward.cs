@@ -101,9 +101,7 @@ public class VideoReward : MonoBehaviour
     public int GetDiffTime()
     {
         System.TimeSpan diffTime = System.DateTime.Now - _StartDate; //date 엔 현재시간 - 비디오 광고 출력된 시간
-        // TimeSpan.Minutes is only the minutes part, 0 to 59, so a gap of 1 hour 5 minutes returns
-        // 5 and a cool time of 60 or more is never reached.
-        int diffSecond  = diffTime.Minutes; 
+        int diffSecond  = (int)diffTime.TotalMinutes; 
         return diffSecond; 
     }
 

@@ -101,14 +101,13 @@ public class ViewAdRule : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only the Minutes and Seconds parts are used, so elapsed whole hours are lost; sLimitMinutes
-	/// should stay under 60. Example: limit 5, elapsed 1:20 shows 00:03:39.
+	/// Whole minutes elapsed, hours included. Example: limit 5, elapsed 1:20 shows 00:03:39.
 	/// </summary>
 	public int GetDiffTime(){
 		System.TimeSpan span = System.DateTime.Now - StartDate;
 
 		int seconds = span.Seconds;
-		int minutes = span.Minutes;
+		int minutes = (int)span.TotalMinutes;
 
 		string timeStr = string.Format("00:{0:00}:{1:00}",sLimitMinutes - 1 - minutes, 59 - seconds);
 
@@ -121,7 +120,7 @@ public class ViewAdRule : MonoBehaviour {
 		System.TimeSpan span = System.DateTime.Now - StartDate;
 
 		int seconds = span.Seconds;
-		int minutes = span.Minutes;
+		int minutes = (int)span.TotalMinutes;
 
 		return string.Format("00:{0:00}:{1:00}",sLimitMinutes - 1 - minutes, 59 - seconds);
 	}

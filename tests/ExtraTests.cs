@@ -91,6 +91,11 @@ public class PlayExtrasTests
         play.Do("tap NextButton");
         Assert.False(preview.IsPreviewing);
         Assert.True(Megacool.Instance.IsRecording);
+
+        play.Do("call GameMain TutorialManager.PlayTutorialStage");
+        play.Solve(0, 1);
+        play.Do("tap StageListButton");
+        Assert.False(preview.IsPreviewing || Megacool.Instance.IsRecording);
         play.AssertNoErrors();
     }
 

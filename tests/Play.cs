@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using CompleteProject;
 using UnityEngine;
 using Xunit;
 
@@ -39,8 +38,6 @@ public sealed class Play : IDisposable
     {
         EngineHost.Reset();
         EngineHost.LogToStderr = false;
-        foreach (var name in new[] { "m_StoreController", "m_StoreExtensionProvider" })
-            typeof(Purchaser).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         Kochava.Tracker.SentEvents.Clear();
         Firebase.Analytics.FirebaseAnalytics.LoggedEvents.Clear();
         AdLog.Shown.Clear();

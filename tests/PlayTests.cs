@@ -14,8 +14,8 @@ public class PlayJobTests
     {
         using var play = new Play();
         Assert.False(play.Shown("DailyCell1/Clear"));
-        play.Do("wait 1", "tap RewardView/RewardStarEffect/DailyReward2Button");
-        Assert.Equal((60, 100), (play.Data.EarnStar, play.Data.TurnCount));   // day 1, doubled: 2 x 5 stars
+        play.Do("wait 1", "tap RewardView/RewardStarEffect/DailyReward2Button", "tap RewardView/RewardStarEffect/DailyReward2Button");
+        Assert.Equal((60, 100), (play.Data.EarnStar, play.Data.TurnCount));   // day 1, doubled: 2 x 5 stars; once
         Assert.True(play.Shown("DailyCell1/Clear"));
         Assert.Equal(DateTime.Today.ToShortDateString(), PlayerPrefs.GetString("REWARDDATE"));
         play.Do("wait 2.5");
@@ -162,6 +162,9 @@ public class PlayJobTests
         play.Do("tap NextButton");
         Assert.True(play.Shown("InitialView"));
         Assert.False(play.Shown("SuccessWindow"));
+        play.OpenStage(1, 0);
+        play.Solve(1, 0);
+        Assert.False(play.Shown("LevelClearEffect"));
         play.AssertNoErrors();
     }
 
@@ -177,7 +180,9 @@ public class PlayJobTests
         play.Do("call GameModeEffect GameModeEffect.EffectEnd", "wait 10");
         Assert.False(play.Shown("GameModeEffect"));
         Assert.Equal("19", play.Text("ModeValueText"));
-        play.Do("wait 21");
+        play.Do("tap ReplyButton", "wait 3");
+        Assert.Equal("30", play.Text("ModeValueText"));   // the clock waits for the mode effect again
+        play.Do("call GameModeEffect GameModeEffect.EffectEnd", "wait 31");
         Assert.Equal("0", play.Text("ModeValueText"));
         Assert.True(play.Shown("FailureWindow"));
         Assert.False(play.Shown("GameView"));
@@ -192,7 +197,7 @@ public class PlayJobTests
         for (int i = 0; i < 4; i++) play.Do("drag 260 494 360 494", "wait 0.6");
         Assert.Equal("1", play.Text("ModeValueText"));
         Assert.False(play.Shown("FailureWindow"));
-        play.Do("drag 260 494 360 494", "wait 1.2");
+        play.Do("drag 260 494 360 494", "tap ReplyButton", "wait 1.2");   // buttons off until the window
         Assert.True(play.Shown("FailureWindow"));
         Assert.Equal("MOVE 5", play.Text("FailureWindow/TurnCountText"));
 
@@ -260,9 +265,10 @@ public class PlayRuleTests
         foreach (var (drags, stars, earned, best) in clears)
         {
             int before = play.Data.EarnStar, total = play.Data.TotalStarScoreCount;
-            if (play.Shown("SuccessWindow")) play.Do("tap ReplayButton", "wait 1");
+            if (play.Shown("SuccessWindow")) play.Do("tap StageListButton", "tap StageCell_1", "wait 1");
             play.Do(drags.Split('|').Append("wait 2").ToArray());
             Assert.Equal((before + earned, total + earned), (play.Data.EarnStar, play.Data.TotalStarScoreCount));
+            Assert.Equal(before.ToString(), play.Text("Reward_Count"));   // stars held before this clear's reward
             Assert.Equal(best, PlayerPrefs.GetInt("CLEARMOVEDATA1_0"));
             Assert.Equal(Enumerable.Range(1, 3).Select(n => n == stars), Enumerable.Range(1, 3).Select(n => play.Shown("ScoreStar" + n)));
         }
@@ -320,13 +326,14 @@ public class PlayRuleTests
         Assert.True(play.Shown("LevelCell2/UnlockButton"));
         Assert.Equal(0, PlayJobTests.Page(play));
 
-        foreach (var (value, text, cleared) in new[] { (2, "2/4", false), (4, "4/4", true) })
+        foreach (var (level, value, text, complete) in new[] { (0, 1, "1/5", false), (0, 4, "4/5", false), (1, 2, "2/4", false), (1, 4, "4/4", true) })
         {
-            play.Data.SetCompleteStage(1, value);
+            play.Data.SetCompleteStage(level, value);
             play.Do("tap LevelPrevButton", "tap PlayButton");
-            Assert.Equal(text, play.Text("LevelCell1/UnLockText"));
-            Assert.Equal(cleared, play.Shown("LevelCell1/LevelClearMark"));
+            Assert.Equal(text, play.Text("LevelCell" + level + "/UnLockText"));
+            Assert.Equal(complete, play.Shown("LevelCell" + level + "/CompleteText"));
         }
+        Assert.True(play.Shown("LevelCell1/LevelClearMark"));
 
         // A start scrolls to the level in play; the last level ("The End") opens nothing.
         play.Data.SetCompleteStage(1, 2);

@@ -132,6 +132,10 @@ public class ShopTests
         Assert.Same(ShopSteps.Skin(0, play.Board()[0, 0]), BlockSprite(play, 0, 0));
         Assert.Equal(0, play.Data.CurrentBlockType);
         Assert.Equal(15, play.Data.EarnStar);
+
+        // Chosen on the title after the stage is left: kept, no board to re-skin.
+        play.Do("tap GamePrevButton", "tap StagePrevButton", "tap LevelPrevButton", "tap TitleBlockShopButton", "tap ShopBlock2");
+        Assert.Equal(2, play.Data.CurrentBlockType);
         play.AssertNoErrors();
     }
 
@@ -296,6 +300,12 @@ public class OptionAndPauseTests
         Assert.True(play.Shown("InitialView"));
         Assert.False(play.Shown("GameView"));
         Assert.False(play.Shown("PauseView"));
+
+        // The new scene's Purchaser initializes the store again and is its listener.
+        play.Do("tap TitleInAppShopButton");
+        Assert.Equal("$0.99", play.Text("BuyMove250Button/PriceText"));
+        play.Paid(Purchaser.productId1);
+        Assert.Equal(play.Data.TurnCount.ToString(), play.Text("InAppShopMoveCountText"));
         play.AssertNoErrors();
     }
 
@@ -429,7 +439,7 @@ public class SubscriptionAdTests
         Assert.False(button.enabled);
         Assert.Equal("ad_off", play.Get<Image>("ViewAdButton").sprite.name);
         Assert.StartsWith("00:04:", play.Text("CoolTimeText"));
-        Back(play.Get<ViewAdRule>("BlockShopViewAdTime"), "StartDate", 5);
+        Back(play.Get<ViewAdRule>("BlockShopViewAdTime"), "StartDate", 61);   // over an hour counts whole
         play.Do("wait 0.2");
         Assert.True(button.enabled);
         Assert.Equal("00:00:00", play.Text("CoolTimeText"));
@@ -438,7 +448,7 @@ public class SubscriptionAdTests
         play.OpenStage(0, 0);
         play.Solve(0, 0);
         Assert.False(play.Shown("AdRewardButton"));
-        Back(play.Get<VideoReward>("VideoRewardObject"), "_StartDate", 1);
+        Back(play.Get<VideoReward>("VideoRewardObject"), "_StartDate", 60);
         play.Do("wait 0.2");
         Assert.True(play.Shown("AdRewardButton"));
         AdLog.Shown.Clear();

@@ -18,6 +18,7 @@ public class StartTests
         Assert.Equal("The colour blocks have lost their order.\nSlide the rows and columns.\nMake the board match the target.\nBring the colours home!\n",
             play.Text("StoryText"));
         Assert.True(play.Shown("IntroCloseButton"));
+        Assert.DoesNotContain("interstitial", AdLog.Shown);   // not over the story
 
         play.Data.TurnCount = 77;
         play.Start();
