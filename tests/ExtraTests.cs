@@ -255,6 +255,8 @@ public class TitleExtrasTests
         Assert.Equal("150", play.Text("LevelViewTurnCountText"));
         Assert.Equal(0, play.Data.OpenViral);
         Assert.False(play.Shown("ViralView"));
+        play.Do("tap ViralButton");
+        Assert.False(play.Shown("ViralView"));   // taken once
         play.AssertNoErrors();
     }
 
@@ -310,6 +312,11 @@ public class TitleExtrasTests
         play.ToTitle();
         foreach (var top in new[] { "LevelTopBackImage", "StageTopBackImage", "GameTopBackImage", "InAppShopTopBackImage", "BlockShopTopBackImage" })
             Assert.Equal(new Vector2(0, -43), play.Obj(top).GetComponent<RectTransform>().anchoredPosition);
+        Environment.SetEnvironmentVariable("GAME_SCREEN", "1125x2436");   // a notched screen
+        try { play.Start(); }
+        finally { Environment.SetEnvironmentVariable("GAME_SCREEN", null); }
+        Assert.StartsWith("LevelTopBackImage {Image} at (0,-94)", play.Do("show LevelTopBackImage"));
+        play.ToTitle();
         Assert.False(play.Shown("EventBanner"));   // ended 2018-12-31
 
         Assert.False(play.Shown("TitleBlockShopButton/BadgeImage") || play.Shown("TitleInAppShopButton/BadgeImage"));
@@ -382,9 +389,27 @@ public class DevToolsTests
         play.Start();
         Assert.True(play.Shown("RewardView"));
 
-        play.Do("tap DeleteAllButton", "tap AddTestTurnButton");   // the next saved change writes the emptied prefs
+        // Deleted, then quit from the host: the emptied prefs are saved on the way out.
+        var host = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\"")
+        {
+            RedirectStandardInput = true, RedirectStandardOutput = true, Environment = { ["GAME_DATA_PATH"] = play.DataDir },
+        });
+        host.StandardInput.Write("tap DeleteAllButton\nquit\n");
+        host.StandardInput.Close();
+        host.StandardOutput.ReadToEnd();
+        host.WaitForExit();
         play.Start();
         Assert.Equal((100, 50, -1), (play.Data.TurnCount, play.Data.EarnStar, play.Data.GetCompleteStage(0)));
+        play.AssertNoErrors();
+    }
+
+    [Fact]
+    public void CallRefusesWhatIsNoEventCallbackOrDevScript()
+    {
+        using var play = new Play();
+        Assert.StartsWith("refused: GameDataPlayControl.set_SubscriptionItemOk", play.Do("call GameDataPlayControl GameDataPlayControl.set_SubscriptionItemOk true"));
+        Assert.StartsWith("refused: GameDataPlayControl.UnLockLevel", play.Do("call GameDataPlayControl GameDataPlayControl.UnLockLevel 1"));
+        Assert.Equal((false, -3), (play.Data.SubscriptionItemOk, play.Data.GetCompleteStage(1)));   // level 1 still locked
         play.AssertNoErrors();
     }
 
@@ -393,7 +418,7 @@ public class DevToolsTests
     {
         using var play = new Play();
         play.ToTitle();
-        play.Do("call DevTools GameObject.SetActive true");
+        play.Do("tap DevToolsButton");
         Assert.Contains("\"block2\"", PlayerPrefs.GetString("saveFile2"));   // JsonTest
         int Clones() => EngineHost.Objects.Count(o => o.name == "BlockPrefab(Clone)");
         Assert.Equal(17, Clones());   // PrefabsTest's board and its spare block

@@ -151,6 +151,8 @@ public class PlayJobTests
         Assert.False(play.Shown("LevelClearEndingView"));
         Assert.True(play.Shown("FeedBackMessage"));
         Assert.Equal("A new level is open!", play.Text("MessageText"));
+        play.Do("tap FeedBackMessage");
+        Assert.False(play.Shown("FeedBackMessage"));
         Assert.Equal(-720, Page(play));
         Assert.Equal(("5/5", "0/4"), (play.Text("LevelCell0/UnLockText"), play.Text("LevelCell1/UnLockText")));
 

@@ -249,9 +249,9 @@ public class OptionAndPauseTests
         Assert.Equal("music_off", play.Get<Image>("OptionMusicButton").sprite.name);
         play.Do("tap OptionMusicButton");
         Assert.StartsWith("music: intro_music", play.Screen);
-        play.Do("call LevelClearEndingView LevelClearEndingView.ShowLevelClearEndingView 0");
+        play.Get<LevelClearEndingView>("LevelClearEndingView").ShowLevelClearEndingView(0);
         Assert.Equal("첫 번째 색깔들에 질서를 되찾아 주었어요. 잘했어요!", play.Text("EndingText"));
-        play.Do("call FeedBackMessage FeedBackMessage.BuyItemMessage");
+        play.Get<FeedBackMessage>("FeedBackMessage").BuyItemMessage();
         Assert.Equal("구매해 주셔서 감사합니다!", play.Text("FeedBackMessage/MessageText"));
         play.AssertNoErrors();
     }
@@ -485,7 +485,7 @@ public class SubscriptionAdTests
         Assert.Equal(new[] { "rewarded video (success window)" }, AdLog.Shown);
         play.Do("tap WarningPrevButton");
 
-        play.Do("call LevelClearEndingView LevelClearEndingView.ShowLevelClearEndingView 0");
+        play.Get<LevelClearEndingView>("LevelClearEndingView").ShowLevelClearEndingView(0);
         Assert.False(AdLog.BannerVisible);
         play.Do("call LevelClearEndingView LevelClearEndingView.CloseEndingView");
         Assert.True(AdLog.BannerVisible);
@@ -493,25 +493,24 @@ public class SubscriptionAdTests
     }
 
     [Fact]
-    public void SignInIsRefusedAtStartTheLeaderboardNeedsItAndAClearReportsTheTotalStars()
+    public void SignInAtStartTheLeaderboardShowsBestScoresAndAClearReportsTheTotalStars()
     {
         GooglePlayGames.PlayGamesPlatform.BestScores.Clear();
         using var play = new Play();
         var registration = Assert.Single(Kochava.Tracker.SentEvents, e => e.EventTypeName == "RegistrationComplete");
-        Assert.False(registration.completed);
-
-        var console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try { play.ToTitle(); play.Do("tap RankingButton"); }
-        finally { Console.SetOut(console); }
-        Assert.Contains("GooglePlayGames: activate", output.ToString());
-        Assert.DoesNotContain("show leaderboard UI", output.ToString());
+        Assert.True(registration.completed);
 
         play.OpenStage(0, 0);
         play.Solve(0, 0);
         Assert.True(play.Data.TotalStarScoreCount > 0);
         Assert.Equal(play.Data.TotalStarScoreCount, GooglePlayGames.PlayGamesPlatform.BestScores["LEADERBOARD_ID_PLACEHOLDER"]);
+
+        var console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try { play.Do("tap SuccessHomeButton", "tap RankingButton"); }
+        finally { Console.SetOut(console); }
+        Assert.Contains("GooglePlayGames: leaderboard LEADERBOARD_ID_PLACEHOLDER best " + play.Data.TotalStarScoreCount, output.ToString());
         play.AssertNoErrors();
     }
 }

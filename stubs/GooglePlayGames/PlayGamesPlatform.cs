@@ -1,8 +1,9 @@
 // Stand-in for the Google Play Games SDK: no sign-in service (the game signs in through Social.localUser,
-// which refuses); ReportScore keeps the best score per leaderboard and answers true; the leaderboard UI
-// and sign-out only print.
+// which signs in a local player); ReportScore keeps the best score per leaderboard and answers true; the
+// leaderboard UI prints those best scores; sign-out only prints.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GooglePlayGames.BasicApi;
 
 namespace GooglePlayGames
@@ -32,7 +33,8 @@ namespace GooglePlayGames
 
         public void SignOut() => Console.WriteLine("GooglePlayGames: sign out");
 
-        public void ShowLeaderboardUI() => Console.WriteLine("GooglePlayGames: show leaderboard UI");
+        public void ShowLeaderboardUI() => Console.WriteLine("GooglePlayGames: leaderboard " +
+            (BestScores.Count == 0 ? "(no scores)" : string.Join(", ", BestScores.Select(s => s.Key + " best " + s.Value))));
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {

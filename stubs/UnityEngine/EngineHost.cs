@@ -93,6 +93,9 @@ namespace UnityEngine
         public static void SetMouse(float x, float y, bool pressed) { Input.hostPos = new Vector3(x, y, 0); Input.hostPressed = pressed; }
         public static void PressKey(KeyCode key) => Input.pendingKeys.Add(key);
 
+        // A script exception from a call the host makes, printed and kept as the frame loop does.
+        public static void Report(Exception ex) => Engine.Report(ex);
+
         public static void Click(GameObject go)
         {
             if (!go || !go.activeInHierarchy) return;

@@ -1,7 +1,8 @@
-// Stand-in for the game engine's services: Input, Camera, Screen, Application, Debug, Resources, Sprite/SpriteRenderer, Animator, audio, Social, scenes, Android bridge.
+// Stand-in for the game engine's services: Input, Camera, Screen, Application, Debug, Resources, Sprite/SpriteRenderer, Animator, audio, Social (signs in a local player), scenes, Android bridge.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
@@ -74,8 +75,10 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width => 720;
-        public static int height => 1280;
+        // GAME_SCREEN gives another size, such as 1125x2436.
+        static int[] Size => (Environment.GetEnvironmentVariable("GAME_SCREEN") ?? "720x1280").Split('x').Select(int.Parse).ToArray();
+        public static int width => Size[0];
+        public static int height => Size[1];
         public static Rect safeArea { get; set; } = new Rect(0, 0, 720, 1280);
     }
 
@@ -108,8 +111,8 @@ namespace UnityEngine
         }
         public static void Quit()
         {
+            PlayerPrefs.Save();   // as Android does when the app pauses on its way out
             Engine.ApplicationQuit();
-            PlayerPrefs.Save();
             EngineHost.QuitRequested = true;
         }
         public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
@@ -311,8 +314,9 @@ namespace UnityEngine
         {
             public string id => "0";
             public string userName => "Lerpz";
-            public bool authenticated => false;
-            public void Authenticate(Action<bool> callback) => callback?.Invoke(false);
+            public bool authenticated { get; private set; }
+            // Signs in a local player: no account, no network.
+            public void Authenticate(Action<bool> callback) { authenticated = true; callback?.Invoke(true); }
         }
         static readonly ILocalUser user = new LocalUser();
         public static ILocalUser localUser => user;
