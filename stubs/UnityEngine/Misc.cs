@@ -79,7 +79,6 @@ namespace UnityEngine
         static int[] Size => (Environment.GetEnvironmentVariable("GAME_SCREEN") ?? "720x1280").Split('x').Select(int.Parse).ToArray();
         public static int width => Size[0];
         public static int height => Size[1];
-        public static Rect safeArea { get; set; } = new Rect(0, 0, 720, 1280);
     }
 
     public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, Android = 11 }
@@ -312,8 +311,6 @@ namespace UnityEngine
     {
         sealed class LocalUser : ILocalUser
         {
-            public string id => "0";
-            public string userName => "Lerpz";
             public bool authenticated { get; private set; }
             // Signs in a local player: no account, no network.
             public void Authenticate(Action<bool> callback) { authenticated = true; callback?.Invoke(true); }
@@ -327,8 +324,6 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface ILocalUser
     {
-        string id { get; }
-        string userName { get; }
         bool authenticated { get; }
         void Authenticate(Action<bool> callback);
     }
