@@ -448,9 +448,8 @@ public class GameDataPlayControl : Singleton<GameDataPlayControl> {
 			return swapBlockItemCount;
 		}
 		set {
-			// This setter does not call Save, so the value reaches disk only when some later save
-			// runs.
 			PlayerPrefs.SetInt ("SWAPBLOCKITEMCOUNT", value);
+			PlayerPrefs.Save ();
 			swapBlockItemCount = value;
 		}
 	}

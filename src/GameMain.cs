@@ -281,6 +281,7 @@ public class GameMain : MonoBehaviour {
 
 	public void PauseViewPlayBtnOnClick() {
 		SoundManager.Instance.Play_ButtonClick_Effect_Sound ();
+		gameObject.GetComponent<PlayMain> ().enabled = true;
 		sPauseView.SetActive (false);
 	}
 

@@ -53,12 +53,8 @@ public class ModifyRequestSave : MonoBehaviour
         //OS별로 경로를 다르게 지정
         if (Application.platform == RuntimePlatform.IPhonePlayer)   //IOS
         {
-            //상위 폴더로 이동 후 Documnet폴더로 변경
-            path = Application.dataPath.Substring(0, Application.dataPath.Length - 5);
-            // dataPath minus its last 5 characters drops the trailing "/Data", leaving the app
-            // folder.
-            path = Path.Combine(path, "Documents/");
-            path = Path.Combine(path, _FileName);
+            //앱의 Documents 폴더 (persistentDataPath), 앱 번들은 읽기 전용
+            path = Path.Combine(Application.persistentDataPath, _FileName);
         }
         else if (Application.platform == RuntimePlatform.Android)
         {

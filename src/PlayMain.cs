@@ -1098,10 +1098,10 @@ public class PlayMain : MonoBehaviour
         GameObject cloneZerToLeftMoveTargetItem = Instantiate(leftMoveTargetItem);
 
         GameBoard[columnNum, (int)CurrentColumnRow.y - 1] = leftMoveTargetItem;
-        // The entry position is taken from the block now second-to-last, which has not moved yet.
-        // One block width is added to that x, which puts the wrapped block just past the last
-        // visible cell.
-        Vector2 targetBoardLastItempos = this.GameBoard[columnNum, (int)CurrentColumnRow.y - 2].transform.position;
+        // The entry position is taken from the block now second-to-last (on a one-block line, the
+        // block itself), which has not moved yet. One block width is added to that x, which puts
+        // the wrapped block just past the last visible cell.
+        Vector2 targetBoardLastItempos = this.GameBoard[columnNum, Mathf.Max((int)CurrentColumnRow.y - 2, 0)].transform.position;
         GameBoard[columnNum, (int)CurrentColumnRow.y - 1].transform.position = new Vector2(targetBoardLastItempos.x + blockSize.x, targetBoardLastItempos.y);
         GameBoard[columnNum, (int)CurrentColumnRow.y - 1].GetComponent<Block>().Row = (int)CurrentColumnRow.y - 1;
         GameBoard[columnNum, (int)CurrentColumnRow.y - 1].name = string.Format("block[{0},{1}]", GameBoard[columnNum, (int)CurrentColumnRow.y - 1].GetComponent<Block>().Column, GameBoard[columnNum, (int)CurrentColumnRow.y - 1].GetComponent<Block>().Row);
@@ -1132,7 +1132,7 @@ public class PlayMain : MonoBehaviour
         GameObject cloneZerToLeftMoveTargetItem = Instantiate(leftMoveTargetItem);
 
         GameBoard[columnNum, 0] = leftMoveTargetItem;
-        Vector2 targetBoardFrontItempos = this.GameBoard[columnNum, 1].transform.position;
+        Vector2 targetBoardFrontItempos = this.GameBoard[columnNum, Mathf.Min(1, (int)CurrentColumnRow.y - 1)].transform.position;
         GameBoard[columnNum, 0].transform.position = new Vector2(targetBoardFrontItempos.x - blockSize.x, targetBoardFrontItempos.y);
         GameBoard[columnNum, 0].GetComponent<Block>().Row = 0;
         GameBoard[columnNum, 0].name = string.Format("block[{0},{1}]", GameBoard[columnNum, 0].GetComponent<Block>().Column, GameBoard[columnNum, 0].GetComponent<Block>().Row);
@@ -1157,7 +1157,7 @@ public class PlayMain : MonoBehaviour
         }
         GameObject cloneZerToLeftMoveTargetItem = Instantiate(leftMoveTargetItem);
         GameBoard[(int)CurrentColumnRow.x - 1, row] = leftMoveTargetItem;
-        Vector2 targetBoardLastItempos = this.GameBoard[(int)CurrentColumnRow.x - 2, row].transform.position;
+        Vector2 targetBoardLastItempos = this.GameBoard[Mathf.Max((int)CurrentColumnRow.x - 2, 0), row].transform.position;
         GameBoard[(int)CurrentColumnRow.x - 1, row].transform.position = new Vector2(targetBoardLastItempos.x, targetBoardLastItempos.y - blockSize.y);
         GameBoard[(int)CurrentColumnRow.x - 1, row].GetComponent<Block>().Column = (int)CurrentColumnRow.x - 1;
         GameBoard[(int)CurrentColumnRow.x - 1, row].name = string.Format("block[{0},{1}]", GameBoard[(int)CurrentColumnRow.x - 1, row].GetComponent<Block>().Column, GameBoard[(int)CurrentColumnRow.x - 1, row].GetComponent<Block>().Row);
@@ -1185,7 +1185,7 @@ public class PlayMain : MonoBehaviour
         GameObject cloneZerToLeftMoveTargetItem = Instantiate(leftMoveTargetItem);
 
         GameBoard[0, row] = leftMoveTargetItem;
-        Vector2 targetBoardFrontItempos = this.GameBoard[1, row].transform.position;
+        Vector2 targetBoardFrontItempos = this.GameBoard[Mathf.Min(1, (int)CurrentColumnRow.x - 1), row].transform.position;
         GameBoard[0, row].transform.position = new Vector2(targetBoardFrontItempos.x, targetBoardFrontItempos.y + blockSize.y);
         GameBoard[0, row].GetComponent<Block>().Column = 0;
         GameBoard[0, row].name = string.Format("block[{0},{1}]", GameBoard[0, row].GetComponent<Block>().Column, GameBoard[0, row].GetComponent<Block>().Row);

@@ -80,6 +80,9 @@ public class PrefabsTest : MonoBehaviour
 
     public void BlocksInit()
     {
+        if (GameBoard == null)
+            return;
+
         Debug.Log(string.Format("+ GameBoard size = {0}", GameBoard.Length));
 
         // Destroy is deferred to the end of the frame, so the objects still exist while the rest

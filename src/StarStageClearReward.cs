@@ -15,10 +15,9 @@ public class StarStageClearReward : MonoBehaviour
     public void EffectClear()
     {
         Debug.Log("EndEffect");
-        // Calls Invoke after SetActive(false); a MonoBehaviour's pending Invoke calls stop running
-        // when its GameObject is deactivated.
-        gameObject.SetActive(false);
+        // The close is scheduled while the object is still active, then the effect is hidden.
         Invoke("CloseRewardView", 1.5f);
+        gameObject.SetActive(false);
     }
 
     public void CloseRewardView()

@@ -46,6 +46,10 @@ public class SwipeItem : MonoBehaviour {
 
         SoundManager.Instance.Play_SwapButton_Effect_Sound();
 
+        // 두 블록을 바꾸는 중에는 누름을 무시한다
+        if (sGameMain.GetComponent<PlayMain>().CheckSwapping()) {
+            return;
+        }
 
         // 이미 스와핑 버튼을 누른 상태이다 -> 취소를 선택한 경우
         if (sGameMain.GetComponent<PlayMain>().GetSwapItem()) {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -244,6 +245,19 @@ public class PlayRuleTests
         Assert.Equal(new[,] { { 12, 9, 2, 12 }, { 2, 2, 11, 12 }, { 11, 8, 9, 11 }, { 9, 11, 8, 8 } }, play.Board());
         play.Do("drag 210 723 110 723", "wait 1", "drag 410 423 410 323", "wait 1");
         Assert.Equal(new[,] { { 9, 2, 8, 12 }, { 2, 2, 12, 12 }, { 11, 8, 11, 11 }, { 9, 11, 9, 8 } }, play.Board());
+
+        // Boards of one-block lines (3x1, 1x3): a slide across such a line puts the block back.
+        foreach (var (columns, rows, drags, middle) in new[] { (3, 1, "360 593 460 593|360 593 260 593", "9@360,593"), (1, 3, "360 595 360 695|360 595 360 495", "9@360,595") })
+        {
+            var blocks = Enumerable.Range(0, 3).Select(i => new SaveBlock { column = i / rows, row = i % rows, color = 7 + i }).ToList();
+            play.Get<StageViewController>("StageView").LevelDatas[3] = new Level { column = columns, row = rows, blockData = blocks, shuffleColorData = new List<int> { 8, 9, 7 } };
+            play.Do("tap ReplyButton", "wait 1");
+            var shuffled = play.Board();
+            foreach (var drag in drags.Split('|')) play.Do("drag " + drag, "wait 1");
+            Assert.Equal(shuffled, play.Board());
+            Assert.Contains(middle, play.Screen);
+            Assert.Equal("<color=#B7B7B7>2</color>", play.Text("TurnCountText"));   // two moves, target 0
+        }
         play.AssertNoErrors();
     }
 

@@ -63,8 +63,9 @@ public class ShopTests
         Assert.False(play.Shown("SuccessWindow"));
 
         play.Do("tap SwapItemButton");
-        play.Pick(2, 1); play.Pick(2, 2); play.Do("wait 2");
+        play.Pick(2, 1); play.Pick(2, 2); play.Do("tap SwapItemButton", "wait 2");   // a press during the exchange is ignored
         Assert.True(play.Shown("SuccessWindow"));
+        Assert.False(play.Shown("BuyItemWindow"));
         Assert.Equal(6, play.Data.SwapBlockItemCount);
         play.AssertNoErrors();
     }
