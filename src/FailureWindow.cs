@@ -30,11 +30,11 @@ public class FailureWindow : MonoBehaviour
 
     public int GetCurrentLevel()
     {
-        return sPlayMain.GetComponent<PlayMain>().CurrentLevel;
+        return sPlayMain.CurrentLevel;
     }
     public int GetCurrentStage()
     {
-        return sPlayMain.GetComponent<PlayMain>().CurrentStage;
+        return sPlayMain.CurrentStage;
     }
 
     /// <summary>
@@ -45,7 +45,7 @@ public class FailureWindow : MonoBehaviour
     {
         SoundManager.Instance.Play_StageFailure_Effect_Sound();
         sPlayMain.GetComponent<GameMain>().PlayMainActiveOff();
-        sTurnCountText.text = "MOVE " + sPlayMain.GetComponent<PlayMain>().getMadeCount().ToString();
+        sTurnCountText.text = "MOVE " + sPlayMain.getMadeCount().ToString();
         sColumnRowText.text = string.Format("{0}X{1}", sPlayMain.CurrentColumnRow.x, sPlayMain.CurrentColumnRow.y);
         sLevelNameText.text = sLevelView.GetLevelName(sPlayMain.CurrentLevel);
     }
@@ -75,8 +75,8 @@ public class FailureWindow : MonoBehaviour
         SoundManager.Instance.Play_ButtonClick_Effect_Sound();
 
         sPlayMain.GetComponent<GameMain>().PlayMainActiveOn();
-        int stagenum = sPlayMain.GetComponent<PlayMain>().CurrentStage;
-        sPlayMain.GetComponent<PlayMain>().MakeLevel(stagenum);
+        int stagenum = sPlayMain.CurrentStage;
+        sPlayMain.MakeLevel(stagenum);
     }
 
     // Update is called once per frame

@@ -107,7 +107,7 @@ public class LevelViewController : MonoBehaviour
 
     public void SetLevelStageAllComplete(int levelnum)
     {
-        int stagenum = LevelCells[levelnum].TotalStage - 0;
+        int stagenum = LevelCells[levelnum].TotalStage;
         Singleton<GameDataPlayControl>.Instance.SetCompleteStage(levelnum, stagenum);
     }
 

@@ -390,7 +390,7 @@ public class MultiLang : Singleton<MultiLang>
     {
         // sFeedBackMessage must be set by AddFeedBackObject or in the inspector before any
         // language is applied.
-        sFeedBackMessage.GetComponent<FeedBackMessage>().UpdateTexts(langFeedBack);
+        sFeedBackMessage.UpdateTexts(langFeedBack);
     }
 
     public void AddEmotionObject(LevelClearEndingView obj)
@@ -409,7 +409,7 @@ public class MultiLang : Singleton<MultiLang>
     {
         // sEmotionTexts must be set by AddEmotionObject or in the inspector before any language is
         // applied.
-        sEmotionTexts.GetComponent<LevelClearEndingView>().UpdateTexts(langEmotion);
+        sEmotionTexts.UpdateTexts(langEmotion);
     }
 
 	/// <summary>

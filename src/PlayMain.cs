@@ -1255,9 +1255,7 @@ public class PlayMain : MonoBehaviour
         scaleApplication.x *= param.transform.lossyScale.x;
         scaleApplication.y *= param.transform.lossyScale.y;
 
-        Vector2 Test = new Vector2(scaleApplication.x, scaleApplication.y);
-
-        return Test;
+        return scaleApplication;
     }
 
     /// <summary>
@@ -1381,14 +1379,11 @@ public class PlayMain : MonoBehaviour
 
     private bool MouseClickBlockSearch(Vector2 pos)
     {
-        bool ret = false;
-
         for (int i = 0; i < CurrentColumnRow.x; i++)
         {
             for (int j = 0; j < CurrentColumnRow.y; j++)
             {
-                ret = GameBoard[i, j].GetComponent<SpriteRenderer>().bounds.Contains(pos);
-                if (ret)
+                if (GameBoard[i, j].GetComponent<SpriteRenderer>().bounds.Contains(pos))
                 {
                     clickObject = GameBoard[i, j];
                     return true;
@@ -1515,8 +1510,7 @@ public class PlayMain : MonoBehaviour
         }
 
         // The leaderboard total is reported on every call, even when no stars were added.
-        int Data = Singleton<GameDataPlayControl>.Instance.TotalStarScoreCount;
-        sGameMain.GetComponent<LeaderBoard>().ReportScore(Data);
+        sGameMain.GetComponent<LeaderBoard>().ReportScore(Singleton<GameDataPlayControl>.Instance.TotalStarScoreCount);
 
         return Result;
     }
@@ -1891,8 +1885,6 @@ public class PlayMain : MonoBehaviour
     //기존 PC 클릭 조작 블록 플레이
     private void NormalMousePlay()
     {
-        bool tempBool = false;
-
         if (Input.GetMouseButtonDown(0))
         {
             mouseClick = true;
@@ -1909,8 +1901,7 @@ public class PlayMain : MonoBehaviour
             {
                 for (int j = 0; j < CurrentColumnRow.y; j++)
                 {
-                    tempBool = GameBoard[i, j].GetComponent<SpriteRenderer>().bounds.Contains(startPos);
-                    if (tempBool)
+                    if (GameBoard[i, j].GetComponent<SpriteRenderer>().bounds.Contains(startPos))
                     {
                         clickObject = GameBoard[i, j];
                     }
@@ -1942,8 +1933,6 @@ public class PlayMain : MonoBehaviour
     //조각 선택권으로 블록 플레이
     private void SwapItemMousePlay()
     {
-        bool tempBool = false;
-
         if (Input.GetMouseButtonDown(0) && IsSwapping == false)
         {
             mouseClick = true;
@@ -1956,8 +1945,7 @@ public class PlayMain : MonoBehaviour
             {
                 for (int j = 0; j < CurrentColumnRow.y; j++)
                 {
-                    tempBool = GameBoard[i, j].GetComponent<SpriteRenderer>().bounds.Contains(startPos);
-                    if (tempBool)
+                    if (GameBoard[i, j].GetComponent<SpriteRenderer>().bounds.Contains(startPos))
                     {
                         clickObject = GameBoard[i, j];
                         if (SwapBlock1 == null)
@@ -2108,9 +2096,7 @@ public class PlayMain : MonoBehaviour
                     {
                         for (int j = 0; j < CurrentColumnRow.y; j++)
                         {
-                            bool tempBool = GameBoard[i, j].GetComponent<SpriteRenderer>().bounds.Contains(startPos);
-
-                            if (tempBool)
+                            if (GameBoard[i, j].GetComponent<SpriteRenderer>().bounds.Contains(startPos))
                             {
                                 clickObject = GameBoard[i, j];
                                 if (SwapBlock1 == null)
@@ -2178,9 +2164,7 @@ public class PlayMain : MonoBehaviour
                     {
                         for (int j = 0; j < CurrentColumnRow.y; j++)
                         {
-                            bool tempBool = GameBoard[i, j].GetComponent<SpriteRenderer>().bounds.Contains(startPos);
-
-                            if (tempBool)
+                            if (GameBoard[i, j].GetComponent<SpriteRenderer>().bounds.Contains(startPos))
                             {
                                 clickObject = GameBoard[i, j];
                             }

@@ -278,8 +278,8 @@ public class StageViewController : MonoBehaviour {
 			levelData.blockData = new List<SaveBlock> ();
 
 			int forCount = 6;
-			for (int j = 0; j < (int)levelData.column; j++) {
-				for (int k = 0; k < (int)levelData.row;k++) {
+			for (int j = 0; j < levelData.column; j++) {
+				for (int k = 0; k < levelData.row;k++) {
 					SaveBlock block = new SaveBlock ();
 					block.column = int.Parse (param [forCount++]);
 					block.row = int.Parse (param [forCount++]);

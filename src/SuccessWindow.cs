@@ -81,12 +81,12 @@ public class SuccessWindow : MonoBehaviour
 
     public int GetCurrentLevel()
     {
-         return sPlayMain.GetComponent<PlayMain>().CurrentLevel;
+         return sPlayMain.CurrentLevel;
     }
 
     public int GetCurrentStage()
     {
-        return sPlayMain.GetComponent<PlayMain>().CurrentStage;
+        return sPlayMain.CurrentStage;
     }
 
     public string GetCurrentLevelName()
@@ -106,15 +106,15 @@ public class SuccessWindow : MonoBehaviour
         int obtainedstar = Singleton<GameDataPlayControl>.Instance.EarnStar - RewardStarCount;
         sReward_Count.text = obtainedstar.ToString();
 
-        sTurnCountText.text       =  Singleton<MultiLang>.Instance.GetText(12) + " " + sPlayMain.GetComponent<PlayMain>().getMadeCount().ToString();
+        sTurnCountText.text       =  Singleton<MultiLang>.Instance.GetText(12) + " " + sPlayMain.getMadeCount().ToString();
 
         
         sColumnRowText.text       = string.Format("{0}X{1}", sPlayMain.CurrentColumnRow.x, sPlayMain.CurrentColumnRow.y);
         
         sLevelNameText.text       = sLevelView.GetLevelName(sPlayMain.CurrentLevel);
 
-        int moveValue = sPlayMain.GetComponent<PlayMain>().getMadeCount();
-        int targetMoveValue = sPlayMain.GetComponent<PlayMain>().GetCurrentStageTargetMove();
+        int moveValue = sPlayMain.getMadeCount();
+        int targetMoveValue = sPlayMain.GetCurrentStageTargetMove();
 
         // Only the star for the matching score is switched on. A score outside 1 to 3 shows no
         // star, and OnDisable turns them all off again for the next clear.
@@ -140,15 +140,15 @@ public class SuccessWindow : MonoBehaviour
         }
 
         // The clear reward code runs only when the last stage of the level has been cleared.
-        if (sPlayMain.GetComponent<PlayMain>().CurrentStage + 1 < sPlayMain.GetComponent<PlayMain>().levelDatas.Count)      //아직 스테이지가 남음.
+        if (sPlayMain.CurrentStage + 1 < sPlayMain.levelDatas.Count)      //아직 스테이지가 남음.
         {
         }
         else
         {
-            if (sPlayMain.GetComponent<PlayMain>().CurrentLevel + 1 < sPlayMain.GetComponent<PlayMain>().TotalLevelCount)   //다음 레벨 존재
+            if (sPlayMain.CurrentLevel + 1 < sPlayMain.TotalLevelCount)   //다음 레벨 존재
             {
                 Transform tempClearText = sLevel_ClearAni.transform.Find("ClearTextObject1").gameObject.transform.Find("ColRowText");
-                string stageSize = string.Format("{0}X{1}", sPlayMain.GetComponent<PlayMain>().CurrentColumnRow.x, sPlayMain.GetComponent<PlayMain>().CurrentColumnRow.y);
+                string stageSize = string.Format("{0}X{1}", sPlayMain.CurrentColumnRow.x, sPlayMain.CurrentColumnRow.y);
                 tempClearText.GetComponent<Text>().text = sLevelView.GetLevelName(sPlayMain.CurrentLevel);
 
                 Debug.Log("SplayMain.FirstPlayStage = " + sPlayMain.FirstPlayStage);
@@ -172,15 +172,15 @@ public class SuccessWindow : MonoBehaviour
 
                     Singleton<GameDataPlayControl>.Instance.TurnCount += sRewardLevelClearMoveCount[sPlayMain.CurrentLevel] ;
                    
-                    sLevelView.GetComponent<LevelViewController>().SetLevelCellPosition(sPlayMain.CurrentLevel+1);
+                    sLevelView.SetLevelCellPosition(sPlayMain.CurrentLevel+1);
                     Debug.Log("SuccessWindow OnEnable SetLevelCellPosition");
                 }
             }
             else
             {   
                 Debug.Log(string.Format("AllClear Success Effect CurrentLevel = {0}, TotalLevelCount = {1}",
-                                        sPlayMain.GetComponent<PlayMain>().CurrentLevel,
-                                        sPlayMain.GetComponent<PlayMain>().TotalLevelCount));
+                                        sPlayMain.CurrentLevel,
+                                        sPlayMain.TotalLevelCount));
 
                 if(!Singleton<GameDataPlayControl>.Instance.AllClearLevel)
                 {
@@ -215,11 +215,11 @@ public class SuccessWindow : MonoBehaviour
         sPlayMain.InitPlayObject();
         gameObject.SetActive(false);
         sLevelClearEndingView.SetActive(true);
-        sLevelClearEndingView.GetComponent<LevelClearEndingView>().ShowLevelClearEndingView(sPlayMain.GetComponent<PlayMain>().CurrentLevel);
+        sLevelClearEndingView.GetComponent<LevelClearEndingView>().ShowLevelClearEndingView(sPlayMain.CurrentLevel);
 
         //level view 버튼 다음레벨 셋팅
 
-        sLevelView.GetComponent<LevelViewController>().SetLevelCellPosition(sPlayMain.GetComponent<PlayMain>().CurrentLevel+1);
+        sLevelView.SetLevelCellPosition(sPlayMain.CurrentLevel+1);
         sLevelView.gameObject.SetActive(true);
      
     }
@@ -238,7 +238,7 @@ public class SuccessWindow : MonoBehaviour
 
         // Subscribers and players with stage ads turned off never see the interstitial; everyone
         // else sees it only when AdRule allows it for the level.
-        if (!Singleton<GameDataPlayControl>.Instance.SubscriptionItemOk && !Singleton<GameDataPlayControl>.Instance.StageAdsOff && sGameMain.GetComponent<AdRule>().RequestInterstialAdOK(sPlayMain.GetComponent<PlayMain>().CurrentLevel))
+        if (!Singleton<GameDataPlayControl>.Instance.SubscriptionItemOk && !Singleton<GameDataPlayControl>.Instance.StageAdsOff && sGameMain.GetComponent<AdRule>().RequestInterstialAdOK(sPlayMain.CurrentLevel))
         {
             sAdObject.GetComponent<admobScript>().ShowInterstitial();
         }       
@@ -336,7 +336,7 @@ public class SuccessWindow : MonoBehaviour
         if (!Singleton<GameDataPlayControl>.Instance.SubscriptionItemOk && !Singleton<GameDataPlayControl>.Instance.StageAdsOff)
         {
             Debug.Log("before if ************************************ SuccessWindow.cs OnEnable ShowInterstitial");
-            if (sGameMain.GetComponent<AdRule>().RequestInterstialAdOK(sPlayMain.GetComponent<PlayMain>().CurrentLevel))
+            if (sGameMain.GetComponent<AdRule>().RequestInterstialAdOK(sPlayMain.CurrentLevel))
             {
                 Debug.Log("************************************ SuccessWindow.cs OnEnable ShowInterstitial");
                 sAdObject.GetComponent<admobScript>().ShowInterstitial();

@@ -101,8 +101,7 @@ public class VideoReward : MonoBehaviour
     public int GetDiffTime()
     {
         System.TimeSpan diffTime = System.DateTime.Now - _StartDate; //date 엔 현재시간 - 비디오 광고 출력된 시간
-        int diffSecond  = (int)diffTime.TotalMinutes; 
-        return diffSecond; 
+        return (int)diffTime.TotalMinutes;
     }
 
 	void FixedUpdate () { //게임이 플레이 중 일때만 체크한다
