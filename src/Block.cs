@@ -151,15 +151,15 @@ public class Block : MonoBehaviour {
 	public void OneTimeScaleUP() {
 		// Scale is set to zero right away so the block is hidden until SCALE1 grows it back to its
 		// scale from before the call.
-		Vector2 fucking = new Vector2 (0.0f, 0.0f);
-		Vector2 seet = transform.localScale;
+		Vector2 zeroScale = new Vector2 (0.0f, 0.0f);
+		Vector2 originalScale = transform.localScale;
 
-		transform.localScale = fucking;
+		transform.localScale = zeroScale;
 
-		ScaleUp (fucking, seet);
+		ScaleUp (zeroScale, originalScale);
 
 
-		Debug.Log (string.Format ("startScale x={0}, y={1}, endScale x={2}, y={3}", fucking.x, fucking.y, seet.x, seet.y));
+		Debug.Log (string.Format ("startScale x={0}, y={1}, endScale x={2}, y={3}", zeroScale.x, zeroScale.y, originalScale.x, originalScale.y));
 
 		Debug.Log ("OneTimeScaleUP");
 	}

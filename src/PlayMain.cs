@@ -1084,7 +1084,7 @@ public class PlayMain : MonoBehaviour
     //한칸 왼쪽 이동
     private void rollingLeftBlockSort(int columnNum)
     {
-        GameObject leftMoveTargetItem = GameBoard[columnNum, 0];
+        GameObject wrapTargetItem = GameBoard[columnNum, 0];
 
         // After the shift, each block's Row and name must match its new array slot. The hit tests
         // and the next slide both read Row and Column.
@@ -1095,9 +1095,9 @@ public class PlayMain : MonoBehaviour
             GameBoard[columnNum, j].name = string.Format("block[{0},{1}]", GameBoard[columnNum, j].GetComponent<Block>().Column, GameBoard[columnNum, j].GetComponent<Block>().Row);
         }
         //복사 생성하여, 한칸 오른쪽으로 초기화해주기 위함.
-        GameObject cloneZerToLeftMoveTargetItem = Instantiate(leftMoveTargetItem);
+        GameObject wrapTargetClone = Instantiate(wrapTargetItem);
 
-        GameBoard[columnNum, (int)CurrentColumnRow.y - 1] = leftMoveTargetItem;
+        GameBoard[columnNum, (int)CurrentColumnRow.y - 1] = wrapTargetItem;
         // The entry position is taken from the block now second-to-last (on a one-block line, the
         // block itself), which has not moved yet. One block width is added to that x, which puts
         // the wrapped block just past the last visible cell.
@@ -1106,7 +1106,7 @@ public class PlayMain : MonoBehaviour
         GameBoard[columnNum, (int)CurrentColumnRow.y - 1].GetComponent<Block>().Row = (int)CurrentColumnRow.y - 1;
         GameBoard[columnNum, (int)CurrentColumnRow.y - 1].name = string.Format("block[{0},{1}]", GameBoard[columnNum, (int)CurrentColumnRow.y - 1].GetComponent<Block>().Column, GameBoard[columnNum, (int)CurrentColumnRow.y - 1].GetComponent<Block>().Row);
 
-        cloneZerToLeftMoveTargetItem.GetComponent<Block>().OneMoveDestroyBlock(BlockMoveDirection.LEFT);
+        wrapTargetClone.GetComponent<Block>().OneMoveDestroyBlock(BlockMoveDirection.LEFT);
 
         // The slide runs only after all slots and positions are updated, so every block moves the
         // same one-cell step.
@@ -1119,7 +1119,7 @@ public class PlayMain : MonoBehaviour
     //한칸 오른쪽 이동
     private void rollingRightBlockSort(int columnNum)
     {
-        GameObject leftMoveTargetItem = GameBoard[columnNum, (int)CurrentColumnRow.y - 1];
+        GameObject wrapTargetItem = GameBoard[columnNum, (int)CurrentColumnRow.y - 1];
 
         // Walks from the end down, so each slot is read before it is overwritten.
         for (int j = ((int)CurrentColumnRow.y - 1); j > 0; j--)
@@ -1129,14 +1129,14 @@ public class PlayMain : MonoBehaviour
             GameBoard[columnNum, j].name = string.Format("block[{0},{1}]", GameBoard[columnNum, j].GetComponent<Block>().Column, GameBoard[columnNum, j].GetComponent<Block>().Row);
         }
         //복사 생성하여, 한칸 오른쪽으로 초기화해주기 위함.
-        GameObject cloneZerToLeftMoveTargetItem = Instantiate(leftMoveTargetItem);
+        GameObject wrapTargetClone = Instantiate(wrapTargetItem);
 
-        GameBoard[columnNum, 0] = leftMoveTargetItem;
+        GameBoard[columnNum, 0] = wrapTargetItem;
         Vector2 targetBoardFrontItempos = this.GameBoard[columnNum, Mathf.Min(1, (int)CurrentColumnRow.y - 1)].transform.position;
         GameBoard[columnNum, 0].transform.position = new Vector2(targetBoardFrontItempos.x - blockSize.x, targetBoardFrontItempos.y);
         GameBoard[columnNum, 0].GetComponent<Block>().Row = 0;
         GameBoard[columnNum, 0].name = string.Format("block[{0},{1}]", GameBoard[columnNum, 0].GetComponent<Block>().Column, GameBoard[columnNum, 0].GetComponent<Block>().Row);
-        cloneZerToLeftMoveTargetItem.GetComponent<Block>().OneMoveDestroyBlock(BlockMoveDirection.RIGHT);
+        wrapTargetClone.GetComponent<Block>().OneMoveDestroyBlock(BlockMoveDirection.RIGHT);
 
         for (int i = 0; i < CurrentColumnRow.y; i++)
         {
@@ -1147,7 +1147,7 @@ public class PlayMain : MonoBehaviour
     //한칸 위로
     private void rollingUpBlockSort(int row)
     {
-        GameObject leftMoveTargetItem = GameBoard[0, row];
+        GameObject wrapTargetItem = GameBoard[0, row];
 
         for (int j = 0; j < CurrentColumnRow.x - 1; j++)
         {
@@ -1155,13 +1155,13 @@ public class PlayMain : MonoBehaviour
             GameBoard[j, row].GetComponent<Block>().Column = j;
             GameBoard[j, row].name = string.Format("block[{0},{1}]", GameBoard[j, row].GetComponent<Block>().Column, GameBoard[j, row].GetComponent<Block>().Row);
         }
-        GameObject cloneZerToLeftMoveTargetItem = Instantiate(leftMoveTargetItem);
-        GameBoard[(int)CurrentColumnRow.x - 1, row] = leftMoveTargetItem;
+        GameObject wrapTargetClone = Instantiate(wrapTargetItem);
+        GameBoard[(int)CurrentColumnRow.x - 1, row] = wrapTargetItem;
         Vector2 targetBoardLastItempos = this.GameBoard[Mathf.Max((int)CurrentColumnRow.x - 2, 0), row].transform.position;
         GameBoard[(int)CurrentColumnRow.x - 1, row].transform.position = new Vector2(targetBoardLastItempos.x, targetBoardLastItempos.y - blockSize.y);
         GameBoard[(int)CurrentColumnRow.x - 1, row].GetComponent<Block>().Column = (int)CurrentColumnRow.x - 1;
         GameBoard[(int)CurrentColumnRow.x - 1, row].name = string.Format("block[{0},{1}]", GameBoard[(int)CurrentColumnRow.x - 1, row].GetComponent<Block>().Column, GameBoard[(int)CurrentColumnRow.x - 1, row].GetComponent<Block>().Row);
-        cloneZerToLeftMoveTargetItem.GetComponent<Block>().OneMoveDestroyBlock(BlockMoveDirection.UP);
+        wrapTargetClone.GetComponent<Block>().OneMoveDestroyBlock(BlockMoveDirection.UP);
 
         for (int i = 0; i < CurrentColumnRow.x; i++)
         {
@@ -1172,7 +1172,7 @@ public class PlayMain : MonoBehaviour
     //한칸 아래로
     private void rollingDownBlockSort(int row)
     {
-        GameObject leftMoveTargetItem = GameBoard[(int)CurrentColumnRow.x - 1, row];
+        GameObject wrapTargetItem = GameBoard[(int)CurrentColumnRow.x - 1, row];
 
         // Walks from the bottom up, so each slot is read before it is overwritten.
         for (int j = (int)CurrentColumnRow.x - 1; j > 0; j--)
@@ -1182,14 +1182,14 @@ public class PlayMain : MonoBehaviour
             GameBoard[j, row].name = string.Format("block[{0},{1}]", GameBoard[j, row].GetComponent<Block>().Column, GameBoard[j, row].GetComponent<Block>().Row);
         }
 
-        GameObject cloneZerToLeftMoveTargetItem = Instantiate(leftMoveTargetItem);
+        GameObject wrapTargetClone = Instantiate(wrapTargetItem);
 
-        GameBoard[0, row] = leftMoveTargetItem;
+        GameBoard[0, row] = wrapTargetItem;
         Vector2 targetBoardFrontItempos = this.GameBoard[Mathf.Min(1, (int)CurrentColumnRow.x - 1), row].transform.position;
         GameBoard[0, row].transform.position = new Vector2(targetBoardFrontItempos.x, targetBoardFrontItempos.y + blockSize.y);
         GameBoard[0, row].GetComponent<Block>().Column = 0;
         GameBoard[0, row].name = string.Format("block[{0},{1}]", GameBoard[0, row].GetComponent<Block>().Column, GameBoard[0, row].GetComponent<Block>().Row);
-        cloneZerToLeftMoveTargetItem.GetComponent<Block>().OneMoveDestroyBlock(BlockMoveDirection.DOWN);
+        wrapTargetClone.GetComponent<Block>().OneMoveDestroyBlock(BlockMoveDirection.DOWN);
 
         for (int i = 0; i < CurrentColumnRow.x; i++)
         {
@@ -1360,8 +1360,8 @@ public class PlayMain : MonoBehaviour
                     int tCount = k + 1;
                     GameBoard[i, j].GetComponent<Block>().sBlockImages[k] = Resources.Load<Sprite>(tempString + tCount);
 
-                    int tTemp = (int)GameBoard[i, j].GetComponent<Block>().CurrentColor;
-                    GameBoard[i, j].GetComponent<SpriteRenderer>().sprite = GameBoard[i, j].GetComponent<Block>().sBlockImages[tTemp];
+                    int colorIndex = (int)GameBoard[i, j].GetComponent<Block>().CurrentColor;
+                    GameBoard[i, j].GetComponent<SpriteRenderer>().sprite = GameBoard[i, j].GetComponent<Block>().sBlockImages[colorIndex];
                 }
             }
         }

@@ -99,12 +99,12 @@ public class RewardView : MonoBehaviour
     }
 
     /// <summary>
-    /// Double reward: the same schedule as DailyReward1, with every amount multiplied by num2.
+    /// Double reward: the same schedule as DailyReward1, with every amount multiplied by rewardMultiplier.
     /// </summary>
     public void DailyReward2()
     {
         Debug.Log("EndEffect");
-        int num2 = 2;
+        int rewardMultiplier = 2;
         gameObject.transform.Find("RewardStarEffect").gameObject.SetActive(false);
         int num = Singleton<GameDataPlayControl>.Instance.RewardCount;
         sDailyCells[num].transform.Find("Clear").gameObject.SetActive(true);
@@ -113,31 +113,31 @@ public class RewardView : MonoBehaviour
         switch (num)
         {
             case 0:
-                Singleton<GameDataPlayControl>.Instance.EarnStar += sRewardStartAmount * num2;
+                Singleton<GameDataPlayControl>.Instance.EarnStar += sRewardStartAmount * rewardMultiplier;
                 break;
             case 1:
-                Singleton<GameDataPlayControl>.Instance.EarnStar += sRewardStartAmount * num2;
-                Singleton<GameDataPlayControl>.Instance.TurnCount += 25 * num2;
+                Singleton<GameDataPlayControl>.Instance.EarnStar += sRewardStartAmount * rewardMultiplier;
+                Singleton<GameDataPlayControl>.Instance.TurnCount += 25 * rewardMultiplier;
                 sGameMain.GetComponent<GameMain>().ChangeTurnCountTextValue(Singleton<GameDataPlayControl>.Instance.TurnCount);
                 break;
             case 2:
-                Singleton<GameDataPlayControl>.Instance.EarnStar += sRewardStartAmount * num2;
-                Singleton<GameDataPlayControl>.Instance.TurnCount += 50 * num2;
+                Singleton<GameDataPlayControl>.Instance.EarnStar += sRewardStartAmount * rewardMultiplier;
+                Singleton<GameDataPlayControl>.Instance.TurnCount += 50 * rewardMultiplier;
                 sGameMain.GetComponent<GameMain>().ChangeTurnCountTextValue(Singleton<GameDataPlayControl>.Instance.TurnCount);
                 break;
             case 3:
-                Singleton<GameDataPlayControl>.Instance.EarnStar += sRewardStartAmount * num2;
-                Singleton<GameDataPlayControl>.Instance.TurnCount += 100 * num2;
+                Singleton<GameDataPlayControl>.Instance.EarnStar += sRewardStartAmount * rewardMultiplier;
+                Singleton<GameDataPlayControl>.Instance.TurnCount += 100 * rewardMultiplier;
                 sGameMain.GetComponent<GameMain>().ChangeTurnCountTextValue(Singleton<GameDataPlayControl>.Instance.TurnCount);
                 break;
             case 4:
-                Singleton<GameDataPlayControl>.Instance.EarnStar += sRewardStartAmount * num2;
-                Singleton<GameDataPlayControl>.Instance.TurnCount += 150 * num2;
+                Singleton<GameDataPlayControl>.Instance.EarnStar += sRewardStartAmount * rewardMultiplier;
+                Singleton<GameDataPlayControl>.Instance.TurnCount += 150 * rewardMultiplier;
                 sGameMain.GetComponent<GameMain>().ChangeTurnCountTextValue(Singleton<GameDataPlayControl>.Instance.TurnCount);
                 break;
             case 5:
-                Singleton<GameDataPlayControl>.Instance.EarnStar += sRewardStartAmount * num2;
-                Singleton<GameDataPlayControl>.Instance.TurnCount += 150 * num2;
+                Singleton<GameDataPlayControl>.Instance.EarnStar += sRewardStartAmount * rewardMultiplier;
+                Singleton<GameDataPlayControl>.Instance.TurnCount += 150 * rewardMultiplier;
                 sGameMain.GetComponent<GameMain>().ChangeTurnCountTextValue(Singleton<GameDataPlayControl>.Instance.TurnCount);
                 break;
             case 6:
