@@ -9,7 +9,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 17-20: analytics, GIF share, tutorial, difficulty feedback.
+// Analytics, GIF share, tutorial, difficulty feedback.
 public class PlayExtrasTests
 {
     static LoggedEvent Fb(string name) => FirebaseAnalytics.LoggedEvents.Last(e => e.Name == name);
@@ -225,7 +225,7 @@ public class PlayExtrasTests
     }
 }
 
-// Jobs 21, 22, 24: title popups, ending pictures, small parts.
+// Title popups, ending pictures, small parts.
 public class TitleExtrasTests
 {
     static string Output(Action action) => PlayExtrasTests.Output(action);
@@ -360,7 +360,7 @@ public class TitleExtrasTests
     }
 }
 
-// Job 23: developer tools.
+// Developer tools.
 public class DevToolsTests
 {
     [Fact]

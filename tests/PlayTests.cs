@@ -4,9 +4,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2-8 as a player drives them: daily reward, level list, stage list, play, stage clear, level clear,
+// The game as a player drives it: daily reward, level list, stage list, play, stage clear, level clear,
 // limited stages.
-public class PlayJobTests
+public class PlayFlowTests
 {
     internal static float Page(Play play) => play.Obj("LevelViewContent").GetComponent<RectTransform>().anchoredPosition.x;
 
@@ -211,7 +211,7 @@ public class PlayJobTests
     }
 }
 
-// The rules the jobs rest on, related cases grouped.
+// The rules those flows rest on, related cases grouped.
 public class PlayRuleTests
 {
     [Fact]
@@ -340,7 +340,7 @@ public class PlayRuleTests
         Assert.False(play.Shown("LevelCell1/UnlockButton") || play.Shown("LevelCell1/LevelClearMark"));
         Assert.Equal("LOCK", play.Text("LevelCell2/UnLockText"));
         Assert.True(play.Shown("LevelCell2/UnlockButton"));
-        Assert.Equal(0, PlayJobTests.Page(play));
+        Assert.Equal(0, PlayFlowTests.Page(play));
 
         foreach (var (level, value, text, complete) in new[] { (0, 1, "1/5", false), (0, 4, "4/5", false), (1, 2, "2/4", false), (1, 4, "4/4", true) })
         {
@@ -357,7 +357,7 @@ public class PlayRuleTests
         play.Start();
         play.ToTitle();
         play.Do("tap PlayButton");
-        Assert.Equal(-720, PlayJobTests.Page(play));
+        Assert.Equal(-720, PlayFlowTests.Page(play));
         play.Do("tap LevelCell2");
         Assert.True(play.Shown("LevelView"));
         Assert.False(play.Shown("StageView"));

@@ -42,7 +42,7 @@ static class ShopSteps
     public static Sprite Skin(int type, int colour) => Resources.Load<Sprite>($"BlockImages/block_type_{type}/block_{colour + 1}");
 }
 
-// Jobs 9, 10 and 13: the swap item, the block shop and the in-app store.
+// The swap item, the block shop and the in-app store.
 public class ShopTests
 {
     [Fact]
@@ -215,7 +215,7 @@ public class ShopTests
     }
 }
 
-// Jobs 11 and 12: options, pause and the back key.
+// Options, pause and the back key.
 public class OptionAndPauseTests
 {
     [Fact]
@@ -348,7 +348,7 @@ public class OptionAndPauseTests
     }
 }
 
-// Jobs 14, 15 and 16: subscription perks, ads, sign-in and leaderboard.
+// Subscription perks, ads, sign-in and leaderboard.
 public class SubscriptionAdTests
 {
     [Fact]
